@@ -1,0 +1,69 @@
+using System.Drawing;
+
+namespace TORSARA.Model
+{
+    internal class LBQuadrant : AbstractQuadrant, IQuadrant
+    {
+        public override Point GetStartPoint()
+        {
+            int centerX = (int)(this.fontWidth * this.GetZoom());
+            int centerY = (int)(this.fontHeight * this.GetZoom());
+            Point result;
+            if (this.type == WMRK_TYPE.TILE)
+            {
+                if (this.angle == 0)
+                {
+                    result = new Point(0, 2 * this.height + (this.height - centerY) / 2);
+                    return result;
+                }
+                if (this.angle == 45)
+                {
+                    result = new Point(0, this.height * 3 - centerY);
+                    return result;
+                }
+                if (this.angle == -45)
+                {
+                    if (centerX <= this.width * 3 && centerY <= this.height * 3)
+                    {
+                        result = new Point(0, this.height * 3 - centerY);
+                        return result;
+                    }
+                    result = AbstractQuadrant.GetCenterPosition(0, this.height, this.width * 2, this.height * 2, centerX, centerY);
+                    return result;
+                }
+                else
+                {
+                    result = new Point((this.width - centerX) / 2, 3 * this.height - centerY);
+                }
+            }
+            else
+            {
+                if (this.angle == 0)
+                {
+                    result = new Point(0, (this.height - centerY) / 2);
+                    return result;
+                }
+                if (this.angle == 45)
+                {
+                    result = new Point(0, 0);
+                    return result;
+                }
+                if (this.angle == -45)
+                {
+                    if (centerX <= this.width * 3 && centerY <= this.height * 3)
+                    {
+                        result = new Point(0, 0);
+                        return result;
+                    }
+                    result = AbstractQuadrant.GetCenterPosition(0, 0, this.width * 2, this.height * 2, centerX, centerY);
+                    return result;
+                }
+                else
+                {
+                    result = new Point((this.width - centerX) / 2, 0);
+                }
+            }
+            return result;
+        }
+    }
+}
