@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using TORSARA.Model;
 using System.Drawing.Text;
 using TORSARA.Options;
-using Util;
 namespace TORSARA
 {
     /// <summary>

@@ -6,7 +6,6 @@ using System.Drawing;
 using TORSARA.Model;
 using System.Drawing.Text;
 using TORSARA.Options;
-using Util;
 using TORSARA.WatermarkerUtil;
 
 namespace TORSARA
@@ -74,13 +73,7 @@ namespace TORSARA
 
         public void SetColor(int color)
         {
-            //将RGB颜色转变为BGR
-            int o1 = color & unchecked((int)0xFF00FF00);
-            int o2 = (color & 0x0000FF) << 16;
-            int o3 = (color & 0xFF0000) >> 16;
-            int newColor = o1 | o2 | o3;
-
-            watermarker.Color = System.Drawing.Color.FromArgb(newColor);
+            watermarker.Color = System.Drawing.Color.FromArgb(color);
         }
 
 
@@ -117,7 +110,7 @@ namespace TORSARA
 
         public void SetLocation(int location)
         {
-            SquaredPosition position = new SquaredPosition(location / 3, location % 3);
+            SquaredPosition position = new SquaredPosition((location - 1) / 3, (location - 1) % 3);
             watermarker.Position=position;
         }
 

@@ -4,8 +4,6 @@ using System.Text;
 using System.Drawing;
 using TORSARA.Options;
 using TORSARA.Model;
-using TORSARA.Common;
-using Util;
 
 namespace TORSARA.WatermarkerUtil
 {

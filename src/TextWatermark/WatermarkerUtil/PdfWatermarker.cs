@@ -4,8 +4,6 @@ using System.Drawing;
 using Aspose.Pdf;
 using TORSARA.Options;
 using TORSARA.Model;
-using TORSARA.Common;
-using Util;
 
 namespace TORSARA.WatermarkerUtil
 {

@@ -9,7 +9,7 @@ namespace TORSARA.Model
             int centerX = (int)(this.fontWidth * this.GetZoom());
             int centerY = (int)(this.fontHeight * this.GetZoom());
             Point result;
-            if (this.type == WMRK_TYPE.TILE)
+            if (this.type == WMRK_TYPE.IMAGE)
             {
                 if (this.angle == 0)
                 {
