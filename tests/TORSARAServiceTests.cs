@@ -106,22 +106,12 @@ namespace TORSARA.Tests
             service.SetFont("No Such Font");
             service.SetFontStyle(2);
 
-            string file = MakeJpeg();
-            Assert.True(service.AddWatermark(file));
-
             int redOverBlue = 0, blueOverRed = 0;
-            using (Bitmap image = new Bitmap(file))
+            WatermarkPixels(service, (x, y, pixel) =>
             {
-                for (int x = 0; x < image.Width; x++)
-                {
-                    for (int y = 0; y < image.Height; y++)
-                    {
-                        Color pixel = image.GetPixel(x, y);
-                        redOverBlue = Math.Max(redOverBlue, pixel.R - pixel.B);
-                        blueOverRed = Math.Max(blueOverRed, pixel.B - pixel.R);
-                    }
-                }
-            }
+                redOverBlue = Math.Max(redOverBlue, pixel.R - pixel.B);
+                blueOverRed = Math.Max(blueOverRed, pixel.B - pixel.R);
+            });
             Assert.True(redOverBlue > 150 && blueOverRed < 80, "red over blue " + redOverBlue + ", blue over red " + blueOverRed);
         }
 
@@ -139,29 +129,39 @@ namespace TORSARA.Tests
         /// </summary>
         private Rectangle Watermark(TORSARAInterface service)
         {
+            int left = SIDE, top = SIDE, right = 0, bottom = 0;
+            WatermarkPixels(service, (x, y, pixel) =>
+            {
+                if (Math.Min(pixel.R, Math.Min(pixel.G, pixel.B)) < 195)
+                {
+                    left = Math.Min(left, x);
+                    top = Math.Min(top, y);
+                    right = Math.Max(right, x + 1);
+                    bottom = Math.Max(bottom, y + 1);
+                }
+            });
+            Assert.True(right > left, "nothing was drawn");
+            return Rectangle.FromLTRB(left, top, right, bottom);
+        }
+
+        /// <summary>
+        /// 为白色JPEG添加水印，再逐一访问其像素
+        /// </summary>
+        private void WatermarkPixels(TORSARAInterface service, Action<int, int, Color> visit)
+        {
             string file = MakeJpeg();
             Assert.True(service.AddWatermark(file));
 
-            int left = SIDE, top = SIDE, right = 0, bottom = 0;
             using (Bitmap image = new Bitmap(file))
             {
                 for (int x = 0; x < image.Width; x++)
                 {
                     for (int y = 0; y < image.Height; y++)
                     {
-                        Color pixel = image.GetPixel(x, y);
-                        if (Math.Min(pixel.R, Math.Min(pixel.G, pixel.B)) < 195)
-                        {
-                            left = Math.Min(left, x);
-                            top = Math.Min(top, y);
-                            right = Math.Max(right, x + 1);
-                            bottom = Math.Max(bottom, y + 1);
-                        }
+                        visit(x, y, image.GetPixel(x, y));
                     }
                 }
             }
-            Assert.True(right > left, "nothing was drawn");
-            return Rectangle.FromLTRB(left, top, right, bottom);
         }
 
         /// <summary>
