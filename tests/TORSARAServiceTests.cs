@@ -70,6 +70,25 @@ namespace TORSARA.Tests
         }
 
         [Fact]
+        public void PngStaysPngWithItsTransparency()
+        {
+            string file = Path.Combine(dir, "clear.png");
+            using (Bitmap image = new Bitmap(SIDE, SIDE))
+            {
+                image.SetResolution(96, 96);
+                image.Save(file, ImageFormat.Png);
+            }
+
+            Assert.True(NewService("Mark").AddWatermark(file));
+
+            using (Bitmap image = new Bitmap(file))
+            {
+                Assert.Equal(ImageFormat.Png, image.RawFormat);
+                Assert.Equal(0, image.GetPixel(SIDE - 1, SIDE - 1).A);
+            }
+        }
+
+        [Fact]
         public void EmptyTextFails()
         {
             TORSARAInterface service = NewService("");

@@ -34,12 +34,11 @@ namespace Aspose.Pdf
 
         public PageCollection Pages { get; }
 
-        /// <summary>Replaces the whole content of the stream with the document.</summary>
+        /// <summary>Writes the document where the stream stands, as a stream writer does.</summary>
         public void Save(Stream stream)
         {
             MemoryStream saved = new MemoryStream();
             document.Save(saved, false);
-            stream.SetLength(0);
             saved.WriteTo(stream);
             stream.Flush();
         }

@@ -147,7 +147,7 @@ namespace TORSARA.WatermarkerUtil
                     }
                     else
                     {
-                        newBmp.Save(addWMRKFile,System.Drawing.Imaging.ImageFormat.Jpeg);
+                        newBmp.Save(addWMRKFile,sourceImage.RawFormat);
                     }
 
                 }

@@ -124,7 +124,11 @@ namespace TORSARA.WatermarkerUtil
                     }
                     imgWMRK.Dispose();
                 }
-                pdfDoc.Save(srcStream);
+                //先保存到内存，再替换源流的全部内容
+                MemoryStream mStrPDF = new MemoryStream();
+                pdfDoc.Save(mStrPDF);
+                srcStream.SetLength(0);
+                mStrPDF.WriteTo(srcStream);
             }
             catch (Exception e)
             {
