@@ -34,7 +34,7 @@ namespace Aspose.Pdf
 
         public PageCollection Pages { get; }
 
-        /// <summary>Writes the document where the stream stands, as a stream writer does.</summary>
+        /// <summary>Writes the document where the stream stands, its offsets counted from its own start (hence the buffer).</summary>
         public void Save(Stream stream)
         {
             MemoryStream saved = new MemoryStream();
