@@ -25,14 +25,13 @@ namespace TORSARA.Options
 
             if (this.textWatermarker.DateStamp)
             {
-                TextWatermarker watermarker = this.textWatermarker;
-                watermarker.Text = watermarker.Text + " " + currentTime.ToString("d");
+                this.textWatermarker.Text += " " + currentTime.ToString("d");
             }
             string time;
             if (Environment.OSVersion.Version >= new Version(6, 1) && Environment.Version.Major < 4)
             {
                 StringBuilder temp = new StringBuilder(100);
-                NativeMethods.GetTimeFormat(1024, 2, IntPtr.Zero, IntPtr.Zero, temp, 100);
+                NativeMethods.GetTimeFormat(NativeMethods.LOCALE_USER_DEFAULT, NativeMethods.TIME_NOSECONDS, IntPtr.Zero, IntPtr.Zero, temp, 100);
                 time = temp.ToString();
             }
             else
@@ -41,8 +40,7 @@ namespace TORSARA.Options
             }
             if (this.textWatermarker.TimeStamp)
             {
-                TextWatermarker watermarker = this.textWatermarker;
-                watermarker.Text = watermarker.Text + " " + time;
+                this.textWatermarker.Text += " " + time;
             }
         }
     }
