@@ -129,7 +129,7 @@ namespace TORSARA.WatermarkerUtil
 				    watermarkerZoom = quadrant.GetZoom();
                  
 						
-                    drawGrap.DrawImage(imgW, new Rectangle((int)quadrant.GetStartPoint().X, (int)quadrant.GetStartPoint().Y, (int)(1 * imgW.Width * watermarkerZoom), (int)(1 * imgW.Height * watermarkerZoom)), 0, 0, imgW.Width, imgW.Height, System.Drawing.GraphicsUnit.Pixel, GetImageAttributes(options.TextWaterMarker.Opacity));
+                    drawGrap.DrawImage(imgW, new Rectangle(quadrant.GetStartPoint().X, quadrant.GetStartPoint().Y, (int)(imgW.Width * watermarkerZoom), (int)(imgW.Height * watermarkerZoom)), 0, 0, imgW.Width, imgW.Height, System.Drawing.GraphicsUnit.Pixel, GetImageAttributes(options.TextWaterMarker.Opacity));
 
 
                     string tempDir = System.IO.Path.GetDirectoryName(sourceFile) + "\\";

@@ -115,8 +115,8 @@ namespace TORSARA.WatermarkerUtil
                         {
                             ImageStamp imageStamp = new ImageStamp(mStrWMRK);
                             imageStamp.Opacity = options.TextWaterMarker.Opacity;
-                            imageStamp.XIndent = (double)quadrant.GetStartPoint().X;
-                            imageStamp.YIndent = (double)quadrant.GetStartPoint().Y;
+                            imageStamp.XIndent = quadrant.GetStartPoint().X;
+                            imageStamp.YIndent = quadrant.GetStartPoint().Y;
                             imageStamp.Zoom = quadrant.GetZoom();
                             page.AddStamp(imageStamp);
                         }
