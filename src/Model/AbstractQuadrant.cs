@@ -53,37 +53,33 @@ namespace TORSARA.Model
 		public virtual double GetZoom()
 		{
 			double zoom = 1.0;
-			double result;
 			if (this.angle == 0)
 			{
 				zoom = ((3.0 * this.width / this.fontWidth < 1.0) ? (3.0 * this.width / this.fontWidth) : 1.0);
-				if (this.fontWidth * zoom / this.length < 8.0)
+				if (this.fontWidth * zoom / this.length < DPI_LIMIT)
 				{
-					zoom = 8.0 * this.length / this.fontWidth;
+					zoom = 1.0 * DPI_LIMIT * this.length / this.fontWidth;
 				}
-				result = zoom;
 			}
 			else if (this.angle == 45 || this.angle == -45)
 			{
 				double rateWidth = 1.0 * this.width / this.fontWidth;
 				double rateHeight = 1.0 * this.height / this.fontHeight;
 				zoom = ((rateWidth < 1.0 || rateHeight < 1.0) ? ((rateWidth < rateHeight) ? rateWidth : rateHeight) : 1.0);
-				if (Math.Sqrt(2.0) * this.fontWidth * zoom / this.length < 8.0)
+				if (Math.Sqrt(2.0) * this.fontWidth * zoom / this.length < DPI_LIMIT)
 				{
-					zoom = 8.0 * this.length / (Math.Sqrt(2.0) * this.fontWidth);
+					zoom = DPI_LIMIT * this.length / (Math.Sqrt(2.0) * this.fontWidth);
 				}
-				result = zoom;
 			}
 			else
 			{
 				zoom = ((3.0 * this.height / this.fontHeight < 1.0) ? (3.0 * this.height / this.fontHeight) : 1.0);
-				if (this.fontHeight * zoom / this.length < 8.0)
+				if (this.fontHeight * zoom / this.length < DPI_LIMIT)
 				{
-					zoom = 8.0 * this.length / this.fontHeight;
+					zoom = 1.0 * DPI_LIMIT * this.length / this.fontHeight;
 				}
-				result = zoom;
 			}
-			return result;
+			return zoom;
 		}
 
 		protected static Point GetCenterPosition(int rectX, int rectY, int rectWidth, int rectHeight, int imgWidth, int imgHeight)
