@@ -59,9 +59,6 @@ namespace TORSARA.WatermarkerUtil
                 //加载源图像
                 sourceImage = (System.Drawing.Bitmap)Image.FromFile(sourceFile);
 
-                //计算旋转角度绝对值
-                Math.Abs(options.TextWaterMarker.Angle);
-
                 //设置分辨率
                 using (Bitmap newBmp = new Bitmap(sourceImage.Width, sourceImage.Height, System.Drawing.Imaging.PixelFormat.Format32bppPArgb))
                 {
